@@ -12,7 +12,6 @@ public class Average : MonoBehaviour
         GameObject clone = Instantiate(lastTime, lastTime.transform.parent);
         clone.transform.localScale = new Vector3(1f, 1f, 1f);
         clone.GetComponentInChildren<Text>().text = savingtime.ToString("F2");
-        clone.transform.SetSiblingIndex(PlayerPrefs.GetInt(currentcube + ".size"));
     }
     public void DeleteAverages()
     {
