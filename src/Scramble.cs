@@ -84,7 +84,7 @@ public class Scramble : MonoBehaviour
         laststring = "";
         lastint = Random.Range(0, maxmoves);
         PlayerPrefs.SetString("ScrambleCode", laststring);
-        for (int i = 0; i <= PlayerPrefs.GetInt("ScrambleMode"); i++)
+        for (int i = 0; i < PlayerPrefs.GetInt("ScrambleMode"); i++)
         {
             int randomint = Random.Range(0, maxmoves);
             // a move may not turn the same layer as the one before it
