@@ -45,9 +45,10 @@ public class Program
         {
             if (words[0] == "key")
             {
-                Input.keysDown.Add(Enum.Parse<KeyCode>(arg));
+                KeyCode key = Enum.Parse<KeyCode>(arg);
+                Input.keysDown.Add(key);
                 Engine.Frame(FrameTime);
-                Input.keysUp.Add(Enum.Parse<KeyCode>(arg));
+                Input.keysUp.Add(key);
             }
             else if (words[0] == "wait")
             {
