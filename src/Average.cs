@@ -40,7 +40,8 @@ public class Average : MonoBehaviour
             combinetime += float.Parse(PlayerPrefs.GetString(currentcube + ".average." + i));
             combineint++;
         }
-        combinetime /= combineint;
+        if (combineint > 0)
+            combinetime /= combineint;
         AverageText.GetComponent<Text>().text = combinetime.ToString("F2");
     }
 }

@@ -22,6 +22,8 @@ public class TimeDestroy : MonoBehaviour
     {
         int currentcube = Timer.GetComponent<Timer>().cubesaveactive;
         int lastsolve = PlayerPrefs.GetInt(currentcube + ".size");
+        if (lastsolve <= 0)
+            return;
         Destroy(AverageList.transform.GetChild(lastsolve).gameObject);
         PlayerPrefs.SetString(currentcube + ".average." + PlayerPrefs.GetInt(currentcube + ".size"), "0");
         PlayerPrefs.SetInt(currentcube + ".size", PlayerPrefs.GetInt(currentcube + ".size") - 1);

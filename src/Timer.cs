@@ -241,7 +241,7 @@ public class Timer : MonoBehaviour
         // The time is rounded to one decimal and compared with the next multiple of the alert
         // interval. After each match i moves to the next multiple, so with Alert 30 the alert
         // sounds at 30.0, then 60.0. Every space press and music change sets i back to 1.
-        if (Mathf.Round(currenttime * 10) / 10 == PlayerPrefs.GetInt("Alert") * i)
+        if (PlayerPrefs.GetInt("Alert") > 0 && Mathf.Round(currenttime * 10) / 10 == PlayerPrefs.GetInt("Alert") * i)
         {
             FindObjectOfType<AudioManager>().Play("alert");
             i++;
@@ -350,8 +350,8 @@ public class Timer : MonoBehaviour
     }
 
     /// <summary>
-    /// Setting size to 0 is enough, because slots past size are never read. Solve totals are left
-    /// alone.
+    /// Setting size to 0 is enough, because slots past size are never read. DeleteAverages sets
+    /// the solve total to 0 as well.
     /// </summary>
     public void ResetRecord()
     {

@@ -113,6 +113,8 @@ public class JobTests
     [Fact]
     public void IntervalAlert()
     {
+        Do("wait 1");
+        Assert.DoesNotContain("sound: alert (", output.ToString());
         Do("Timer.Alert 30");
         Solve("61");
         Assert.Contains("sound: alert (volume 0) x2\n", output.ToString());
@@ -231,6 +233,9 @@ public class JobTests
     [Fact]
     public void DeleteTheLastSolve()
     {
+        Do("delete");
+        Assert.Equal("0", Shown("Solvestext"));
+        Assert.Equal(0, PlayerPrefs.GetInt("1.size"));
         Solve("2.96");
         Solve("0.96");
         Do("slider average 13");
@@ -249,6 +254,7 @@ public class JobTests
         Solve("0.96");
         Do("Timer.ResetRecord");
         Assert.Equal("", Shown("times"));
+        Assert.Equal("0.00", Shown("AverageText"));
         Assert.Equal("0.00", Shown("Highscoretext"));
         Assert.Equal("0", Shown("Solvestext"));
         Solve("1.96");
