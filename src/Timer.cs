@@ -26,9 +26,9 @@ public class Timer : MonoBehaviour
 
     public bool mute;
 
-    int o;
+    int currentinputfield;
     public int alerttime;
-    int i;
+    int alertmultiple;
     float inspecttime;
     bool locked;
     bool inspectiontimeactive;
@@ -50,7 +50,7 @@ public class Timer : MonoBehaviour
         starttimer = false;
         currenttime = 0;
         Timertext.GetComponent<Text>().text = "0,0";
-        i = 1;
+        alertmultiple = 1;
 
         solveswitchmode = false;
 
@@ -60,7 +60,7 @@ public class Timer : MonoBehaviour
 
         Alerttext.GetComponent<Text>().text = PlayerPrefs.GetInt("Alert").ToString();
 
-        o = 0;
+        currentinputfield = 0;
 
         for (int m = 0; m < InputTexts.Length; m++)
         {
@@ -71,14 +71,14 @@ public class Timer : MonoBehaviour
     /// <summary>
     /// A missing or empty label shows the placeholder "Text".
     /// </summary>
-    public void SetTexts(int a)
+    public void SetTexts(int inputfield)
     {
-        string key = "text." + a;
-        InputTexts[a].GetComponent<Text>().text = PlayerPrefs.GetString(key);
+        string key = "text." + inputfield;
+        InputTexts[inputfield].GetComponent<Text>().text = PlayerPrefs.GetString(key);
 
         if (PlayerPrefs.GetString(key) == "")
         {
-            InputTexts[a].GetComponent<Text>().text = "Text";
+            InputTexts[inputfield].GetComponent<Text>().text = "Text";
         }
     }
 
@@ -142,7 +142,7 @@ public class Timer : MonoBehaviour
             if (m == index)
                 MusicText.GetComponent<Text>().text = Names[m];
         }
-        i = 1;
+        alertmultiple = 1;
     }
 
     public void Play()
@@ -159,7 +159,7 @@ public class Timer : MonoBehaviour
 
     void Update()
     {
-        // Timer.timeScale is reapplied every frame. Time.deltaTime scales with it, so both the
+        // Time.timeScale is reapplied every frame. Time.deltaTime scales with it, so both the
         // countdown and the solve time run at gamespeed, and 0 freezes them.
         Time.timeScale = gamespeed;
 
@@ -189,7 +189,7 @@ public class Timer : MonoBehaviour
             spacebutton.SetActive(false);
             spacebutton2.SetActive(true);
             Play();
-            i = 1;
+            alertmultiple = 1;
         }
         else if (Input.GetKeyUp(KeyCode.Space) && starttimer == false && locked == false && inspectiontimeactive == true)
         {
@@ -197,7 +197,7 @@ public class Timer : MonoBehaviour
             SetBeforeTimer(1);
             spacebutton2.SetActive(false);
             spacebuttonactive.SetActive(true);
-            i = 1;
+            alertmultiple = 1;
         }
         else if (Input.GetKeyUp(KeyCode.Space) && starttimer == true && locked == false)
         {
@@ -208,7 +208,7 @@ public class Timer : MonoBehaviour
             SaveTimer();
             AddSolves();
             Scrambler.GetComponent<Scramble>().CubeCode(0);
-            i = 1;
+            alertmultiple = 1;
         }
 
 
@@ -239,17 +239,17 @@ public class Timer : MonoBehaviour
         }
 
         // The time is rounded to one decimal and compared with the next multiple of the alert
-        // interval. After each match i moves to the next multiple, so with Alert 30 the alert
-        // sounds at 30.0, then 60.0. Every space press and music change sets i back to 1.
-        if (PlayerPrefs.GetInt("Alert") > 0 && Mathf.Round(currenttime * 10) / 10 == PlayerPrefs.GetInt("Alert") * i)
+        // interval. After each match alertmultiple moves to the next multiple, so with Alert 30
+        // the alert sounds at 30.0, then 60.0. Every space press and music change sets it back to 1.
+        if (PlayerPrefs.GetInt("Alert") > 0 && Mathf.Round(currenttime * 10) / 10 == PlayerPrefs.GetInt("Alert") * alertmultiple)
         {
             FindObjectOfType<AudioManager>().Play("alert");
-            i++;
+            alertmultiple++;
         }
     }
-    public void SetBeforeTimer(int l)
+    public void SetBeforeTimer(int mode)
     {
-        if (l == 0)
+        if (mode == 0)
         {
             if (PlayerPrefs.GetInt("InspToggle") == 1)
                 inspecttime = int.Parse(PlayerPrefs.GetString("Inspect"));
@@ -258,7 +258,7 @@ public class Timer : MonoBehaviour
 
             inspectiontimeactive = true;
         }
-        else if (l == 1)
+        else if (mode == 1)
         {
             inspecttime = 0;
             inspectiontimeactive = true;
@@ -276,13 +276,13 @@ public class Timer : MonoBehaviour
         solveswitchmode = !solveswitchmode;
         if (solveswitchmode == true)
         {
-            int i = 0;
+            int total = 0;
 
             for (int m = 0; m <= AllCubes.Length; m++)
             {
-                i = i + PlayerPrefs.GetInt("total." + m);
+                total = total + PlayerPrefs.GetInt("total." + m);
             }
-            Solvestext.GetComponent<Text>().text = i.ToString();
+            Solvestext.GetComponent<Text>().text = total.ToString();
         }
         else if (solveswitchmode == false)
         {
@@ -390,34 +390,34 @@ public class Timer : MonoBehaviour
     /// <summary>
     /// 1 locks the space bar and 0 unlocks it. Other values leave it unchanged.
     /// </summary>
-    public void BlockSpaceBar(int i)
+    public void BlockSpaceBar(int mode)
     {
-        if (i == 0)
+        if (mode == 0)
             locked = false;
-        else if (i == 1)
+        else if (mode == 1)
             locked = true;
     }
 
     public void SetcurrentInputField(int x)
     {
-        o = x;
+        currentinputfield = x;
     }
 
     /// <summary>
     /// Writes to the field chosen by the last SetcurrentInputField call.
     /// </summary>
-    public void ChangeText(string stringo)
+    public void ChangeText(string newtext)
     {
-        InputTexts[o].GetComponent<Text>().text = stringo;
-        PlayerPrefs.SetString("text." + o.ToString(), stringo);
+        InputTexts[currentinputfield].GetComponent<Text>().text = newtext;
+        PlayerPrefs.SetString("text." + currentinputfield.ToString(), newtext);
     }
 
     /// <summary>
     /// Input that is not an integer throws before anything is saved.
     /// </summary>
-    public void Alert(string dyna)
+    public void Alert(string interval)
     {
-        alerttime = int.Parse(dyna);
+        alerttime = int.Parse(interval);
         PlayerPrefs.SetInt("Alert", alerttime);
         Alerttext.GetComponent<Text>().text = PlayerPrefs.GetInt("Alert").ToString();
     }
