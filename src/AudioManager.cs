@@ -23,9 +23,9 @@ public class AudioManager : MonoBehaviour
             s.source.pitch = s.pitch;
         }
     }
-    public void UpdateValue(float valu)
+    public void UpdateValue(float value)
     {
-        PlayerPrefs.SetFloat("SFX", valu);
+        PlayerPrefs.SetFloat("SFX", value);
 
         foreach (Sound s in sounds)
         {

@@ -24,24 +24,24 @@ public class Average : MonoBehaviour
     }
     public void AverageSetText(int currentcube)
     {
-        int tempint = 0;
+        int skippedtimes = 0;
         if (PlayerPrefs.GetInt("Averageof") <= 12 && PlayerPrefs.GetInt(currentcube + ".size") >= PlayerPrefs.GetInt("Averageof"))
         {
-            tempint = PlayerPrefs.GetInt(currentcube + ".size") - PlayerPrefs.GetInt("Averageof");
+            skippedtimes = PlayerPrefs.GetInt(currentcube + ".size") - PlayerPrefs.GetInt("Averageof");
         }
         else
         {
-            tempint = 0;
+            skippedtimes = 0;
         }
         float combinetime = 0;
-        int combineint = 0;
-        for (int i = PlayerPrefs.GetInt(currentcube + ".size"); i > tempint; i--)
+        int combinecount = 0;
+        for (int i = PlayerPrefs.GetInt(currentcube + ".size"); i > skippedtimes; i--)
         {
             combinetime += float.Parse(PlayerPrefs.GetString(currentcube + ".average." + i));
-            combineint++;
+            combinecount++;
         }
-        if (combineint > 0)
-            combinetime /= combineint;
+        if (combinecount > 0)
+            combinetime /= combinecount;
         AverageText.GetComponent<Text>().text = combinetime.ToString("F2");
     }
 }

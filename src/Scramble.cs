@@ -7,8 +7,8 @@ public class Scramble : MonoBehaviour
     private int cubeart;
     private int cubemoves;
     public int totalcubes;
-    private int lastint;
-    private string laststring;
+    private int lastmove;
+    private string scrambletext;
     public Text CodeText;
     public Text CubeText;
 
@@ -81,18 +81,18 @@ public class Scramble : MonoBehaviour
     }
     public void ScrambleCode()
     {
-        laststring = "";
-        lastint = Random.Range(0, maxmoves);
-        PlayerPrefs.SetString("ScrambleCode", laststring);
+        scrambletext = "";
+        lastmove = Random.Range(0, maxmoves);
+        PlayerPrefs.SetString("ScrambleCode", scrambletext);
         for (int i = 0; i < PlayerPrefs.GetInt("ScrambleMode"); i++)
         {
-            int randomint = Random.Range(0, maxmoves);
+            int randommove = Random.Range(0, maxmoves);
             // a move may not turn the same layer as the one before it
-            if (randomint < moves.Length && randomint / 3 != lastint / 3)
+            if (randommove < moves.Length && randommove / 3 != lastmove / 3)
             {
-                lastint = randomint;
-                laststring += moves[randomint] + " ";
-                PlayerPrefs.SetString("ScrambleCode", laststring);
+                lastmove = randommove;
+                scrambletext += moves[randommove] + " ";
+                PlayerPrefs.SetString("ScrambleCode", scrambletext);
             }
             else
             {
