@@ -44,7 +44,7 @@ public class ContactMenu : MonoBehaviour
             PlayerPrefs.SetString("Inspect", "0");
         }
         Scramble(0);
-        AverageOfslider.value = (float)PlayerPrefs.GetInt("Averageof");
+        AverageOfslider.value = PlayerPrefs.GetInt("Averageof");
         AverageOfText.GetComponent<Text>().text = PlayerPrefs.GetInt("Averageof").ToString();
         if(PlayerPrefs.GetInt("Averageof") == 13)
         {
